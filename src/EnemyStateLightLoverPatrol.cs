@@ -10,7 +10,7 @@ public class EnemyStateLightLoverPatrol : AbstractEnnemi {
         // when the emitter carries that tag.
         if (priority >= lightTreshold){
             // Tag matching is case sensitive.
-            if (emetor.tag == "playerGroup") {
+            if (emetor.tag == "PlayerGroup") {
                 currentState.toChasePlayerState();
             } else {
                 // The target is set before switching to the stay state.

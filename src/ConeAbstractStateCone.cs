@@ -1,0 +1,11 @@
+/// <summary>
+/// A state of the cone enemy (EnemyCone): idle or rotation.
+/// </summary>
+public interface ConeAbstractStateCone
+{
+    void updateState();
+
+    void toIdleState();
+
+    void toRotationState();
+}
