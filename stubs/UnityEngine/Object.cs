@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -38,6 +39,12 @@ namespace UnityEngine
         public override string ToString()
         {
             return name;
+        }
+
+        // The components of that type on the active objects of the scene.
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return PlayerLoop.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
         }
 
         // Takes effect at the end of the frame.

@@ -30,6 +30,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             contacts.Clear();
             Time.time = 0;
+            SceneManagement.SceneManager.LoadScene(0);
         }
 
         public static void Run(int frames)
