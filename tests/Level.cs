@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.AI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -54,6 +55,26 @@ public abstract class SceneTest
         Add<Light>(lamp, l => { l.color = color; l.intensity = intensity; });
         lamp.SetActive(true);
         return lamp;
+    }
+
+    // An enemy as a level holds it: agent, sound, collider, and a ListPos child of route points.
+    protected static T Enemy<T>(Vector3 position, Action<T> set, params Vector3[] route) where T : AbstractEnnemi
+    {
+        GameObject enemy = Make("Ennemi", position, null, typeof(NavMeshAgent), typeof(AudioSource), typeof(BoxCollider));
+        T script = Add(enemy, set);
+        GameObject list = Make("Route", position, enemy.transform, typeof(ListPos));
+        foreach (Vector3 point in route)
+        {
+            Make("Point", point, list.transform).SetActive(true);
+        }
+        list.SetActive(true);
+        enemy.SetActive(true);
+        return script;
+    }
+
+    protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.05f)
+    {
+        Assert.True((expected - actual).magnitude < tolerance, $"expected {expected}, got {actual}");
     }
 
     protected static bool Dead(GameObject player) => player.GetComponent<Animator>().GetBool("dead");
