@@ -145,4 +145,125 @@ public class EnemyTests : SceneTest
         Assert.NotSame(enemy.patrollState, enemy.currentState);
         Near(-Vector3.forward, rings[0].rotation * Vector3.forward, 0.1f);
     }
+
+    // A cone enemy: head, body, and a coneLum whose Light has its trigger collider on a child.
+    static EnemyCone Cone()
+    {
+        GameObject cone = Make("Cone", Vector3.zero, null, typeof(BoxCollider), typeof(Animator), typeof(AudioSource), typeof(EnemyConeSoundManager));
+        GameObject tete = Make("Tete", new Vector3(0, 1, 0), cone.transform);
+        GameObject corps = Make("Corps", Vector3.zero, cone.transform);
+        GameObject coneLum = Make("ConeLum", new Vector3(0, 1, 0), cone.transform, typeof(Light));
+        GameObject beam = Make("Faisceau", new Vector3(0, 1, 2), coneLum.transform, typeof(BoxCollider));
+        beam.GetComponent<BoxCollider>().isTrigger = true;
+        EnemyCone enemy = Add<EnemyCone>(cone, c => { c.tete = tete; c.corps = corps; c.coneLum = coneLum; });
+        foreach (GameObject go in new[] { tete, corps, beam, coneLum, cone })
+        {
+            go.SetActive(true);
+        }
+        return enemy;
+    }
+
+    [Fact]
+    public void ConeFloatsWhileIdleThenOpensTurnsAndClosesUnderLight()
+    {
+        EnemyCone cone = Cone();
+        Animator anim = cone.GetComponent<Animator>();
+        Collider beam = cone.coneLum.GetComponentInChildren<Collider>();
+        // A light before timeSleep is ignored.
+        GameObject lamp = Lamp(new Vector3(0.8f, 0, 0), Color.cyan);
+        PlayerLoop.Run(40);
+        Object.Destroy(lamp);
+        PlayerLoop.Run(20);
+        Assert.Same(cone.idleState, cone.currentState);
+        Assert.False(cone.coneLum.GetComponent<Light>().enabled || beam.enabled);
+        Assert.True(cone.transform.position.y > 0.01f);
+
+        Lamp(new Vector3(0.8f, 0, 0), Color.cyan);
+        PlayerLoop.Run(1);
+        float head = cone.tete.transform.localPosition.y;
+        PlayerLoop.Run(25);
+        Assert.Same(cone.rotationState, cone.currentState);
+        Assert.True(anim.GetBool("started") && anim.GetBool("opening"));
+        Assert.True(cone.coneLum.GetComponent<Light>().enabled && beam.enabled);
+        Assert.Equal(head + 0.5f, cone.tete.transform.localPosition.y, 1);
+
+        PlayerLoop.Run(50);
+        Assert.True(anim.GetBool("inRotation") && !anim.GetBool("opening"));
+        Near(-Vector3.forward, cone.coneLum.transform.rotation * Vector3.forward, 0.1f);
+        Assert.Equal(head + 1f, cone.tete.transform.localPosition.y, 1);
+
+        PlayerLoop.Run(50);
+        Assert.True(anim.GetBool("closing") && !anim.GetBool("inRotation"));
+        Near(Vector3.forward, cone.coneLum.transform.rotation * Vector3.forward, 0.15f);
+        Assert.Equal(head + 0.5f, cone.tete.transform.localPosition.y, 1);
+
+        PlayerLoop.Run(30);
+        Assert.Same(cone.idleState, cone.currentState);
+        Assert.Equal(head, cone.tete.transform.localPosition.y, 1);
+    }
+
+    [Fact]
+    public void ConeSoundsFollowItsPhases()
+    {
+        EnemyCone cone = Cone();
+        AudioSource sound = cone.GetComponent<AudioSource>();
+        PlayerLoop.Run(60);
+        Assert.Null(sound.oneShotClip);
+        Lamp(new Vector3(0.8f, 0, 0), Color.cyan);
+        PlayerLoop.Run(10);
+        Assert.Equal("Light_on", sound.oneShotClip.name);
+        Assert.Equal(1f, sound.volume);
+        PlayerLoop.Run(50);
+        Assert.Equal("Cone_warn", sound.oneShotClip.name);
+        Assert.Equal(0.4f, sound.volume);
+        PlayerLoop.Run(50);
+        Assert.Equal("Cone_close", sound.oneShotClip.name);
+        Assert.Equal(0.2f, sound.volume);
+    }
+
+    [Fact]
+    public void LaserReachesTheGroundTurnsToALightAndKills()
+    {
+        GameObject player = Player(new Vector3(10, 0, 0));
+        GameObject floor = Make("Sol", Vector3.zero, null, typeof(BoxCollider));
+        floor.GetComponent<BoxCollider>().size = new Vector3(10, 1, 10);
+        floor.SetActive(true);
+        GameObject laser = Make("Laser", new Vector3(0, 3, 0), null, typeof(CapsuleCollider), typeof(CapsuleCollider));
+        Transform head = Make("Tete", new Vector3(0, 3, 0), laser.transform).transform;
+        Make("Corps", new Vector3(0, 3, 0), laser.transform, typeof(BoxCollider));
+        GameObject sphere = Make("Sphere", new Vector3(0, 3, 0), laser.transform, typeof(MeshRenderer), typeof(Light));
+        AnimationRotation star = Make("Etoile", new Vector3(0, 3, 0), laser.transform, typeof(AnimationRotation)).GetComponent<AnimationRotation>();
+        Transform bar = Make("Barre", new Vector3(0, 3, 0), laser.transform).transform;
+        EnemyLaser enemy = Add<EnemyLaser>(laser, l =>
+        {
+            l.allowChangeOfSizeOFBar = true; l.centerSphere = sphere; l.rotator = star; l.laserLength = bar; l.headPosition = head;
+            l.color = Color.red; l.rotationSpeed = 50;
+        });
+        for (int i = 0; i < 5; i++)
+        {
+            laser.transform.GetChild(i).gameObject.SetActive(true);
+        }
+        laser.SetActive(true);
+        CapsuleCollider beam = laser.GetComponents<CapsuleCollider>()[1];
+        PlayerLoop.Run(2);
+        // From the ray's start 0.1 under the head to the floor's top at 0.5.
+        Assert.Equal(2.4f, beam.height, 3);
+        Assert.Equal(1.2f, bar.localScale.y, 3);
+        Assert.Equal(Color.red, sphere.GetComponent<Renderer>().material.GetColor("_EmissionColor"));
+        Assert.Equal(Color.red, sphere.GetComponent<Light>().color);
+        Assert.Equal(enemy.rotationOfStarLow, star.rotationSpeed);
+
+        Object.Destroy(floor);
+        GameObject lamp = Lamp(new Vector3(0.9f, 3.5f, 0.9f), Color.cyan);
+        PlayerLoop.Run(3);
+        Assert.Equal(enemy.maxLaserLength, beam.height, 3);
+        Assert.Equal(enemy.rotationOfStarHigh, star.rotationSpeed);
+        Near(new Vector3(0.707f, 0, 0.707f), laser.transform.rotation * Vector3.forward);
+
+        Object.Destroy(lamp);
+        player.transform.position = new Vector3(0, 3, 1);
+        PlayerLoop.Run(3);
+        Assert.Equal(enemy.rotationOfStarLow, star.rotationSpeed);
+        Assert.True(Dead(player));
+    }
 }
