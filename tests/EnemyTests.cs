@@ -208,17 +208,15 @@ public class EnemyTests : SceneTest
         EnemyCone cone = Cone();
         AudioSource sound = cone.GetComponent<AudioSource>();
         PlayerLoop.Run(60);
-        Assert.Null(sound.oneShotClip);
+        Assert.Empty(sound.oneShots);
         Lamp(new Vector3(0.8f, 0, 0), Color.cyan);
         PlayerLoop.Run(10);
-        Assert.Equal("Light_on", sound.oneShotClip.name);
         Assert.Equal(1f, sound.volume);
         PlayerLoop.Run(50);
-        Assert.Equal("Cone_warn", sound.oneShotClip.name);
         Assert.Equal(0.4f, sound.volume);
         PlayerLoop.Run(50);
-        Assert.Equal("Cone_close", sound.oneShotClip.name);
         Assert.Equal(0.2f, sound.volume);
+        Assert.Equal(new[] { "Light_on", "Cone_warn", "Cone_close" }, sound.oneShots.ConvertAll(c => c.name));
     }
 
     [Fact]

@@ -36,11 +36,6 @@ namespace UnityEngine
             return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         // The components of that type on the active objects of the scene.
         public static T[] FindObjectsOfType<T>() where T : Object
         {

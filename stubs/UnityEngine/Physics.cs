@@ -106,7 +106,6 @@ namespace UnityEngine
         public int value;
 
         public static implicit operator LayerMask(int mask) => new LayerMask { value = mask };
-        public static implicit operator int(LayerMask mask) => mask.value;
 
         public static int NameToLayer(string layerName)
         {

@@ -71,15 +71,15 @@ namespace UnityEngine
         public bool loop;
         public float volume = 1;
         public bool isPlaying { get; private set; }
-        // What the host can hear: the clip last given to PlayOneShot.
-        public AudioClip oneShotClip { get; private set; }
+        // What the host can hear: the clips given to PlayOneShot, in order.
+        public readonly List<AudioClip> oneShots = new List<AudioClip>();
 
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
 
         public void PlayOneShot(AudioClip clip)
         {
-            oneShotClip = clip ?? throw new ArgumentNullException(nameof(clip));
+            oneShots.Add(clip ?? throw new ArgumentNullException(nameof(clip)));
             isPlaying = true;
         }
     }

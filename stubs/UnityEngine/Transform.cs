@@ -24,11 +24,7 @@ namespace UnityEngine
             set => localRotationValue = Identified(value);
         }
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value);
-        }
+        public Transform parent => parentTransform;
 
         public int childCount => children.Count;
 
