@@ -18,7 +18,6 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text = "";
     }
 
     public class Button : Behaviour
