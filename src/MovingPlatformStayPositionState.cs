@@ -4,12 +4,11 @@
 public class MovingPlatformStayPositionState : MovingPlatformStates
 {
     MovingPlatform platform;
-    float traveltime;
 
     public MovingPlatformStayPositionState(MovingPlatform platform, float traveltime)
     {
+        // The travel time is handed on with each goal, in toMovingState.
         this.platform = platform;
-        this.traveltime = traveltime;
     }
 
     public void UpdateState()
