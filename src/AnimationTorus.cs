@@ -39,12 +39,8 @@ public class AnimationTorus : MonoBehaviour {
         // The parent component is looked up every physics step; without one on a parent, es is
         // null.
         EnemyStateLightLoverPatrol es = GetComponentInParent<EnemyStateLightLoverPatrol>();
-        // isChasing is never cleared, so once the enemy leaves patrol the tori stay at chase
-        // timings for good.
-        if (es.currentState != es.patrollState)
-        {
-            isChasing = true;
-        }
+        // Chase timings while the enemy is off patrol, idle timings again once it is back.
+        isChasing = es.currentState != es.patrollState;
 
         if (!isChasing)
         {

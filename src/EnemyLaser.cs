@@ -47,14 +47,14 @@ public class EnemyLaser : LightObject {
         Debug.DrawLine(headPosition.position + 0.1f * headPosition.TransformDirection(Vector3.down), headPosition.position + headPosition.TransformDirection(Vector3.down), Color.blue, 1);
         // The ray starts 0.1 units below the head so it does not hit the head's own collider.
         if (Physics.Raycast(headPosition.position + 0.1f*headPosition.TransformDirection(Vector3.down), headPosition.TransformDirection(Vector3.down), out RaycastHit hit, maxLaserLength, mask.value)) {
-            maxDistance = false;
             Debug.DrawLine(hit.point, hit.point + Vector3.up, Color.green, 1);
 
-            // Resizes only when the hit point moves more than 0.01 units, so a still target does
-            // not rebuild the collider every physics step.
-            if (Vector3.Distance(hit.point, lastHit.point) > 0.01f) {
+            // Resizes when the bar was at full length or the hit point moves more than 0.01 units,
+            // so a still target does not rebuild the collider every physics step.
+            if (maxDistance || Vector3.Distance(hit.point, lastHit.point) > 0.01f) {
                 SetLaserLength(hit.distance);
             }
+            maxDistance = false;
 
             lastHit = hit;
         } else if (!maxDistance) {

@@ -140,10 +140,18 @@ public class EnemyTests : SceneTest
         Near(-Vector3.right, rings[2].rotation * Vector3.up);
         Near(-Vector3.forward, rings[3].rotation * Vector3.forward);
 
-        Lamp(new Vector3(0.5f, 0, 0), Color.cyan);
+        GameObject lamp = Lamp(new Vector3(0.5f, 0, 0), Color.cyan);
         PlayerLoop.Run(50);
         Assert.NotSame(enemy.patrollState, enemy.currentState);
         Near(-Vector3.forward, rings[0].rotation * Vector3.forward, 0.1f);
+
+        // Back on patrol, the idle period again.
+        Object.Destroy(lamp);
+        PlayerLoop.Run(80);
+        Assert.Same(enemy.patrollState, enemy.currentState);
+        Vector3 before = rings[0].rotation * Vector3.forward;
+        PlayerLoop.Run(25);
+        Near(Quaternion.AngleAxis(90, Vector3.up) * before, rings[0].rotation * Vector3.forward);
     }
 
     // A cone enemy: head, body, and a coneLum whose Light has its trigger collider on a child.
@@ -220,14 +228,16 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
-    public void LaserReachesTheGroundTurnsToALightAndKills()
+    public void LaserReachesTheWallTurnsToALightAndKills()
     {
         GameObject player = Player(new Vector3(10, 0, 0));
-        GameObject floor = Make("Sol", Vector3.zero, null, typeof(BoxCollider));
-        floor.GetComponent<BoxCollider>().size = new Vector3(10, 1, 10);
-        floor.SetActive(true);
+        GameObject wall = Make("Mur", new Vector3(0, 3, 3), null, typeof(BoxCollider));
+        wall.GetComponent<BoxCollider>().size = new Vector3(10, 10, 1);
+        wall.SetActive(true);
         GameObject laser = Make("Laser", new Vector3(0, 3, 0), null, typeof(CapsuleCollider), typeof(CapsuleCollider));
+        // The head's down is the laser's forward, along which the beam's capsule lies.
         Transform head = Make("Tete", new Vector3(0, 3, 0), laser.transform).transform;
+        head.localRotation = Quaternion.Euler(-90, 0, 0);
         Make("Corps", new Vector3(0, 3, 0), laser.transform, typeof(BoxCollider));
         GameObject sphere = Make("Sphere", new Vector3(0, 3, 0), laser.transform, typeof(MeshRenderer), typeof(Light));
         AnimationRotation star = Make("Etoile", new Vector3(0, 3, 0), laser.transform, typeof(AnimationRotation)).GetComponent<AnimationRotation>();
@@ -243,23 +253,36 @@ public class EnemyTests : SceneTest
         }
         laser.SetActive(true);
         CapsuleCollider beam = laser.GetComponents<CapsuleCollider>()[1];
-        PlayerLoop.Run(2);
-        // From the ray's start 0.1 under the head to the floor's top at 0.5.
-        Assert.Equal(2.4f, beam.height, 3);
+        beam.direction = 2;
+        for (int i = 0; i < 3; i++)
+        {
+            PlayerLoop.Frame();
+            // From the ray's start 0.1 past the head to the wall's face at 2.5, through the laser's own beam.
+            Assert.Equal(2.4f, beam.height, 3);
+        }
         Assert.Equal(1.2f, bar.localScale.y, 3);
         Assert.Equal(Color.red, sphere.GetComponent<Renderer>().material.GetColor("_EmissionColor"));
         Assert.Equal(Color.red, sphere.GetComponent<Light>().color);
         Assert.Equal(enemy.rotationOfStarLow, star.rotationSpeed);
 
-        Object.Destroy(floor);
-        GameObject lamp = Lamp(new Vector3(0.9f, 3.5f, 0.9f), Color.cyan);
+        // The wall taken away and put back where it stood.
+        wall.SetActive(false);
+        PlayerLoop.Run(2);
+        Assert.Equal(enemy.maxLaserLength, beam.height, 3);
+        wall.SetActive(true);
+        PlayerLoop.Run(1);
+        Assert.Equal(2.4f, beam.height, 3);
+
+        Object.Destroy(wall);
+        GameObject lamp = Lamp(new Vector3(0.9f, 3.9f, 0.9f), Color.cyan);
         PlayerLoop.Run(3);
         Assert.Equal(enemy.maxLaserLength, beam.height, 3);
         Assert.Equal(enemy.rotationOfStarHigh, star.rotationSpeed);
         Near(new Vector3(0.707f, 0, 0.707f), laser.transform.rotation * Vector3.forward);
 
+        // The player crosses the turned beam 3 units out.
         Object.Destroy(lamp);
-        player.transform.position = new Vector3(0, 3, 1);
+        player.transform.position = new Vector3(2.12f, 3, 2.12f);
         PlayerLoop.Run(3);
         Assert.Equal(enemy.rotationOfStarLow, star.rotationSpeed);
         Assert.True(Dead(player));

@@ -40,16 +40,21 @@ namespace UnityEngine
         protected abstract Vector3 LocalCenter { get; }
         protected abstract Vector3 LocalSize { get; }
 
-        // From the position and scale; rotation is left out.
+        // The axis-aligned world box around the scaled collider turned by its object's rotation.
         public Bounds bounds
         {
             get
             {
                 Vector3 scale = transform.lossyScale;
                 var absScale = new Vector3(Math.Abs(scale.x), Math.Abs(scale.y), Math.Abs(scale.z));
-                return new Bounds(transform.position + Vector3.Scale(scale, LocalCenter), Vector3.Scale(absScale, LocalSize));
+                Vector3 local = Vector3.Scale(absScale, LocalSize);
+                Quaternion q = transform.rotation;
+                Vector3 size = Abs(q * new Vector3(local.x, 0, 0)) + Abs(q * new Vector3(0, local.y, 0)) + Abs(q * new Vector3(0, 0, local.z));
+                return new Bounds(transform.position + q * Vector3.Scale(scale, LocalCenter), size);
             }
         }
+
+        static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
 
         public Vector3 ClosestPointOnBounds(Vector3 position)
         {
@@ -66,15 +71,24 @@ namespace UnityEngine
         protected override Vector3 LocalSize => size;
     }
 
-    // Upright along Y.
+    // Its height lies along x, y or z as direction is 0, 1 or 2.
     public class CapsuleCollider : Collider
     {
         public Vector3 center;
         public float radius = 0.5f;
         public float height = 2;
+        public int direction = 1;
 
         protected override Vector3 LocalCenter => center;
-        protected override Vector3 LocalSize => new Vector3(2 * radius, Math.Max(height, 2 * radius), 2 * radius);
+        protected override Vector3 LocalSize
+        {
+            get
+            {
+                float d = 2 * radius;
+                float h = Math.Max(height, d);
+                return new Vector3(direction == 0 ? h : d, direction == 1 ? h : d, direction == 2 ? h : d);
+            }
+        }
     }
 
     public class Rigidbody : Component
