@@ -45,8 +45,7 @@ public class EmissionCube : MonoBehaviour
         temps = temps + Time.deltaTime;
 	    if (temps > deltaEmission)
         {
-            // Starting at -1 spawns nombreCube + 1 cubes per emission.
-            for (int i = -1; i < nombreCube; i++)
+            for (int i = 0; i < nombreCube; i++)
             {
                 GameObject cubeTemp = Instantiate(cube, placeCreation, new Quaternion());
                 cubeTemp.GetComponent<CubeMoving>().Init(directionEmission, scaling*(Random.value*0.5f + 0.5f), lifeTime);

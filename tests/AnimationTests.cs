@@ -221,7 +221,7 @@ public class AnimationTests : SceneTest
     [Fact]
     public void EmissionCubeEmitsCubesThatRiseShrinkAndGo()
     {
-        var emitter = Thing<EmissionCube>(Vector3.zero, e => { e.cube = CubePrefab(); e.deltaEmission = 0.1f; e.scaling = 0.5f; e.lifeTime = 0.2f; });
+        var emitter = Thing<EmissionCube>(Vector3.zero, e => { e.cube = CubePrefab(); e.nombreCube = 2; e.deltaEmission = 0.1f; e.scaling = 0.5f; e.lifeTime = 0.2f; });
         PlayerLoop.Run(4);
         Assert.Empty(Object.FindObjectsOfType<CubeMoving>());
         PlayerLoop.Run(2);
