@@ -12,7 +12,8 @@ public abstract class LightObject : MonoBehaviour
     protected bool isLighted;
     protected int actualpriorite;
 
-    private bool lightedSinceLastStep;
+    // True until the first physics step has run, so nothing is judged dark before it.
+    private bool lightedSinceLastStep = true;
 
     public virtual void Start()
     {

@@ -14,8 +14,9 @@ public class TurnAroundPlayerMovement : FireflyMovement
 
     public override Vector3 NextPoint(Vector3 fireflyPosition, Vector3 playerPosition)
     {
-        // A point a little further round the circle from the firefly's own angle.
-        float angle = Mathf.Atan2(fireflyPosition.z - playerPosition.z, fireflyPosition.x - playerPosition.x) + 0.5f;
+        // A point just a little further round the circle: aiming far ahead would cut the chord
+        // and circle inside r.
+        float angle = Mathf.Atan2(fireflyPosition.z - playerPosition.z, fireflyPosition.x - playerPosition.x) + 0.1f;
         return playerPosition + r * new Vector3(Mathf.Cos(angle), 0f, Mathf.Sin(angle));
     }
 }

@@ -170,8 +170,8 @@ public class LevelTests : SceneTest
         PlayerLoop.Run(60);
         Vector3 before = firefly.transform.position;
         PlayerLoop.Run(5);
-        Assert.InRange((before - player.transform.position).magnitude, 1.6f, 2.1f);
-        Assert.InRange((firefly.transform.position - player.transform.position).magnitude, 1.6f, 2.1f);
+        Assert.InRange((before - player.transform.position).magnitude, 1.98f, 2.02f);
+        Assert.InRange((firefly.transform.position - player.transform.position).magnitude, 1.98f, 2.02f);
         Assert.NotEqual(before, firefly.transform.position);
     }
 

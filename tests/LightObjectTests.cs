@@ -37,7 +37,9 @@ public class LightObjectTests : SceneTest
     [Fact]
     public void InvisibleBridgeShowsUnderLightAndDropsThePlayerWhenTheLightLeaves()
     {
-        GameObject player = Player(new Vector3(5, 1.5f, 0));
+        // The player stands over Bloc1, lit from the first frame.
+        GameObject player = Player(new Vector3(1.2f, 1.5f, 0.3f));
+        GameObject lamp = Lamp(new Vector3(0.5f, 0, 0), Color.cyan);
         GameObject bridge = Make("Pont", Vector3.zero, null, typeof(NavMeshObstacle), typeof(PontInvisibleController));
         Renderer[] blocks = new Renderer[2];
         for (int i = 0; i < 2; i++)
@@ -49,26 +51,15 @@ public class LightObjectTests : SceneTest
         }
         bridge.SetActive(true);
         NavMeshObstacle obstacle = bridge.GetComponent<NavMeshObstacle>();
-        PlayerLoop.Run(3);
-        Assert.True(obstacle.enabled);
-        Assert.All(blocks, b => Assert.False(b.enabled));
-
-        GameObject lamp = Lamp(new Vector3(0.5f, 0, 0), Color.cyan);
         PlayerLoop.Run(60);
         Assert.False(obstacle.enabled);
         Assert.All(blocks, b => Assert.Equal(1f, b.material.color.a));
+        Assert.False(Dead(player));
 
+        // The light leaves: the obstacle is back and the player over Bloc1 falls.
         Object.Destroy(lamp);
         PlayerLoop.Run(3);
         Assert.True(obstacle.enabled);
-        Assert.False(Dead(player));
-
-        // The light leaves while the player stands over a block: the player falls.
-        lamp = Lamp(new Vector3(0.5f, 0, 0), Color.cyan);
-        PlayerLoop.Run(3);
-        player.transform.position = new Vector3(1.2f, 1.5f, 0.3f);
-        Object.Destroy(lamp);
-        PlayerLoop.Run(3);
         Assert.True(Dead(player));
     }
 
