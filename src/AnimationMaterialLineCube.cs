@@ -11,7 +11,6 @@ public class AnimationMaterialLineCube : MonoBehaviour
     public AnimationMaterialLineCube nextLine;
 
     public float timeSpark = 0.2f;
-    public Color sparkColor = Color.white;
 
     private float timing;
     private Renderer rend;
@@ -26,7 +25,7 @@ public class AnimationMaterialLineCube : MonoBehaviour
         if (launch)
         {
             timing += Time.deltaTime;
-            rend.material.SetColor("_EmissionColor", Color.Lerp(sparkColor, Color.black, timing / timeSpark));
+            rend.material.SetColor("_EmissionColor", Color.Lerp(Color.white, Color.black, timing / timeSpark));
             if (timing >= timeSpark)
             {
                 timing = 0f;
