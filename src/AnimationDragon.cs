@@ -144,12 +144,13 @@ public class AnimationDragon : LightObject {
         {
             isFleeing = true;
             isSearchingLight = false;
-            Vector3 playerDir = (dispersion * Random.insideUnitSphere + transform.position);
+            // Past distanceDetection, so the flight does not end on the next step.
+            Vector3 playerDir = ((distanceDetection + dispersion) * Random.onUnitSphere + transform.position);
             targetPosition = playerDir;
         }
         
 
-        transform.rotation.SetLookRotation(targetPosition);
+        transform.rotation = Quaternion.LookRotation(targetPosition - transform.position);
 
     }
 

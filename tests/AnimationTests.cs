@@ -39,6 +39,8 @@ public class AnimationTests : SceneTest
         Material material = dragon.GetComponent<Renderer>().material;
         PlayerLoop.Run(10);
         Assert.True(30 * Color.cyan == material.GetColor("_EmissionColor"));
+        // It faces the light it flies to.
+        Near((lamp.transform.position - dragon.transform.position).normalized, dragon.transform.rotation * Vector3.forward);
         float nearest = 10;
         int frame = 0;
         while (nearest > 1 && frame++ < 300)
@@ -57,6 +59,17 @@ public class AnimationTests : SceneTest
         }
         Assert.True(seen.Count >= 2);
         Assert.True((dragon.transform.position - lamp.transform.position).magnitude > 1.5f);
+
+        // With dispersion under distanceDetection it still flees, and does not settle on the light.
+        dragon.dispersion = 0.5f;
+        PlayerLoop.Run(200);
+        float far = 0;
+        for (int i = 0; i < 100; i++)
+        {
+            PlayerLoop.Frame();
+            far += (dragon.transform.position - lamp.transform.position).magnitude / 100;
+        }
+        Assert.True(far > 0.5f);
     }
 
     [Fact]

@@ -48,6 +48,8 @@ namespace UnityEngine
             }
         }
 
+        public static Vector3 onUnitSphere => insideUnitSphere.normalized;
+
         // The maximum is excluded.
         public static int Range(int min, int max)
         {
