@@ -57,7 +57,7 @@ public class StalactiteScript : MonoBehaviour
         fallingTimer = 0;
         speed = 1;
         mat = GetComponent<MeshRenderer>().material;
-        mat.EnableKeyword("_EmissionColor");
+        mat.EnableKeyword("_EMISSION");
 
         defaultColor = mat.GetColor("_EmissionColor");
 
@@ -148,8 +148,8 @@ public class StalactiteScript : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Skips players already dead, so one death is not reported twice.
-        if (other.gameObject.tag == "PlayerGroup" && !playerAnimator.GetBool("dead"))
+        // Skips players already dead, so one death is not reported twice, and a hidden stalactite.
+        if (other.gameObject.tag == "PlayerGroup" && !playerAnimator.GetBool("dead") && meshRend.enabled)
         {
             ExecuteEvents.Execute<IPlayerMessageTarget>(
                     target: other.gameObject,
@@ -161,6 +161,7 @@ public class StalactiteScript : MonoBehaviour
             {
                 stalactiteState = StalactiteStates.notFalling;
                 respawnTimer = 0;
+                fallingTimer = 0;
                 meshRend.enabled = false;
             }
             else

@@ -12,6 +12,8 @@ public class WindScript : MonoBehaviour {
     private float coef;
     bool underTheWind;
     PlayerController playerController;
+    // The zone that pushed the player last: only it fades the push, so other zones leave it be.
+    static WindScript lastWind;
     // Start is called before the first frame update
     void Start() {
         playerController = GameObject.Find("PlayerGroup").GetComponent<PlayerController>();
@@ -33,6 +35,7 @@ public class WindScript : MonoBehaviour {
     // Update is called once per frame
     void Update() {
         if (underTheWind) {
+            lastWind = this;
             //Calculating the right direction
             speedOffsetForPlayer = playerController.GetComponent<Transform>().position - GetComponent<Transform>().position; //direction the Player goes to get away from where he got "sucked"
             // Normalising gives a unit vector, so each component lies between -1 and 1.
@@ -42,9 +45,9 @@ public class WindScript : MonoBehaviour {
             coef = Mathf.Max(Mathf.Abs(speedOffsetForPlayer.z), Mathf.Abs(speedOffsetForPlayer.x));
 
             //Applying this to the PlayerController
-            playerController.speedOffset.Horizontal = Mathf.Lerp(playerController.speedOffset.Horizontal, speedOffsetForPlayer.z * (coef/Mathf.Abs(speedOffsetForPlayer.z)) * windForceScaledForPlayer, 5 * Time.deltaTime);
-            playerController.speedOffset.Vertical = Mathf.Lerp(playerController.speedOffset.Vertical, speedOffsetForPlayer.x * (coef/Mathf.Abs(speedOffsetForPlayer.x)) * windForceScaledForPlayer, 5 * Time.deltaTime); //Multipling by coef avoid keeping your speed bool attach to it when you get out of this windZone often after having a diagonals derections
-        } else {
+            playerController.speedOffset.Horizontal = Mathf.Lerp(playerController.speedOffset.Horizontal, System.Math.Sign(speedOffsetForPlayer.z) * coef * windForceScaledForPlayer, 5 * Time.deltaTime);
+            playerController.speedOffset.Vertical = Mathf.Lerp(playerController.speedOffset.Vertical, System.Math.Sign(speedOffsetForPlayer.x) * coef * windForceScaledForPlayer, 5 * Time.deltaTime); //Multipling by coef avoid keeping your speed bool attach to it when you get out of this windZone often after having a diagonals derections
+        } else if (lastWind == this) {
             // Outside the wind the offset fades out, then snaps to zero below 0.1 so it does not
             // drift forever.
             playerController.speedOffset.Horizontal = Mathf.Lerp(playerController.speedOffset.Horizontal, 0, 5 * Time.deltaTime);

@@ -20,6 +20,8 @@ public class LevelTests : SceneTest
         GameObject wind = Trigger("Vent", Vector3.zero, new Vector3(20, 4, 20));
         Add<WindScript>(wind, w => w.windForce = 20);
         wind.SetActive(true);
+        // A zone away from the player leaves its push be.
+        Add<WindScript>(Trigger("Vent", new Vector3(50, 0, 0), Vector3.one)).gameObject.SetActive(true);
         PlayerLoop.Run(60);
         // Pushed away along x and z; a force above 10 acts as 10, so at most 10 / 5.
         Assert.InRange(controller.speedOffset.Vertical, 1.4f, 2.001f);
@@ -30,6 +32,12 @@ public class LevelTests : SceneTest
         PlayerLoop.Run(60);
         Assert.Equal(0f, controller.speedOffset.Vertical);
         Assert.Equal(0f, controller.speedOffset.Horizontal);
+
+        // On the zone's centre line, pushed along x alone.
+        player.transform.position = new Vector3(2, 0, 0);
+        PlayerLoop.Run(30);
+        Assert.Equal(0f, controller.speedOffset.Horizontal);
+        Assert.True(controller.speedOffset.Vertical > 1.4f);
     }
 
     static StalactiteScript Stalactite(Vector3 position, bool respawn)
@@ -70,6 +78,11 @@ public class LevelTests : SceneTest
         Assert.False(rend.enabled);
         Assert.True(once == null);
         Assert.NotEqual(Color.red, rend.material.GetColor("_EmissionColor"));
+        // Hidden, it kills nobody.
+        player.transform.position = stalactite.transform.position;
+        PlayerLoop.Run(1);
+        Assert.False(Dead(player));
+        player.transform.position = new Vector3(20, 0, 0);
         PlayerLoop.Run(30);
         Assert.True(rend.enabled);
         Assert.InRange(stalactite.transform.position.y, 4, 6);
