@@ -126,10 +126,12 @@ public class AnimationDestructuration : LightObject
 
                     Vector3 p = transform.position;
                     Vector3 r = new Vector3(scale.x * i, scale.y * j, scale.z * e);
+                    // An even grid has no middle cell: half a cell more keeps it centred.
+                    r += 0.5f * (1 - subdivision % 2) * scale;
 
                     p += r;
 
-                    GameObject obj = (GameObject)Instantiate(cube, r + transform.position, new Quaternion());
+                    GameObject obj = (GameObject)Instantiate(cube, r + transform.position, Quaternion.identity);
                     cubeMovingArray[k] = obj.GetComponent<CubeMoving>();
                     k++;
                     // The first argument is the grid offset jittered by up to half a unit in a

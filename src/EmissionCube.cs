@@ -47,7 +47,7 @@ public class EmissionCube : MonoBehaviour
         {
             for (int i = 0; i < nombreCube; i++)
             {
-                GameObject cubeTemp = Instantiate(cube, placeCreation, new Quaternion());
+                GameObject cubeTemp = Instantiate(cube, placeCreation, Quaternion.identity);
                 cubeTemp.GetComponent<CubeMoving>().Init(directionEmission, scaling*(Random.value*0.5f + 0.5f), lifeTime);
                 cubeTemp.GetComponent<CubeMoving>().LaunchRelease();
             }

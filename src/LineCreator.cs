@@ -49,10 +49,10 @@ public class LineCreator : MonoBehaviour
                 line.transform.localScale = new Vector3((p2 - p1).magnitude, 1, 1);
                 line.transform.rotation = Quaternion.FromToRotation(Vector3.right, listPos[i].position - p1);
                 AnimationMaterialLineCube matLine = line.GetComponentInChildren<AnimationMaterialLineCube>();
-                // i never equals listPos.Length inside this loop, so this branch does not run.
-                if (i == listPos.Length)
+                // The segment to the last point ends the chain.
+                if (i == listPos.Length - 1)
                 {
-                    lastMatLine.isEnd = true;
+                    matLine.isEnd = true;
                 }
                 lastMatLine.nextLine = matLine;
                 lastMatLine = matLine;

@@ -148,8 +148,8 @@ public class LightObjectTests : SceneTest
         PlayerLoop.Run(2);
         Assert.True(rend.enabled);
         Assert.Equal(before, cubes.Select(c => c.transform.position).ToArray());
-        // Stilled, each cube stands on its own point of the grid around the wall.
-        float[] grid = { -0.5f, 0f };
+        // Stilled, each cube stands on its own point of the grid centred on the wall.
+        float[] grid = { -0.25f, 0.25f };
         Assert.Equal(8, before.Distinct().Count());
         Assert.All(before, p => Assert.True(grid.Contains(p.x) && grid.Contains(p.y) && grid.Contains(p.z)));
 
