@@ -107,7 +107,7 @@ public class AnimationDestructuration : LightObject
     void Maillage()
     {
         isMailler = true;
-        Vector3 scale = transform.localScale / (float)subdivision;
+        Vector3 scale = transform.localScale / subdivision;
 
 
         // The array holds one entry per grid cell, and k fills it in the same order as the three
@@ -131,7 +131,7 @@ public class AnimationDestructuration : LightObject
 
                     p += r;
 
-                    GameObject obj = (GameObject)Instantiate(cube, r + transform.position, Quaternion.identity);
+                    GameObject obj = Instantiate(cube, r + transform.position, Quaternion.identity);
                     cubeMovingArray[k] = obj.GetComponent<CubeMoving>();
                     k++;
                     // The first argument is the grid offset jittered by up to half a unit in a

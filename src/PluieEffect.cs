@@ -12,7 +12,7 @@ public class PluieEffect : MonoBehaviour {
     private void OnTriggerEnter(Collider col) {
         if(col.CompareTag("Pluie"))
         {
-            GameObject effectTemp = (GameObject)Instantiate(effect,
+            GameObject effectTemp = Instantiate(effect,
                 this.transform.position + new Vector3(0,2f,0), Quaternion.identity);
             effectTemp.GetComponentInChildren<AnimationGoutteDEau>().onlyOnce = true;
             GetComponent<Renderer>().enabled = false;
