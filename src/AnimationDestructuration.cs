@@ -124,12 +124,9 @@ public class AnimationDestructuration : LightObject
                 for (int e = -subdivision / 2; e < subdivision / 2 + subdivision % 2; e++)
                 {
 
-                    Vector3 p = transform.position;
                     Vector3 r = new Vector3(scale.x * i, scale.y * j, scale.z * e);
                     // An even grid has no middle cell: half a cell more keeps it centred.
                     r += 0.5f * (1 - subdivision % 2) * scale;
-
-                    p += r;
 
                     GameObject obj = Instantiate(cube, r + transform.position, Quaternion.identity);
                     cubeMovingArray[k] = obj.GetComponent<CubeMoving>();

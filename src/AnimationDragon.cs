@@ -145,8 +145,7 @@ public class AnimationDragon : LightObject {
             isFleeing = true;
             isSearchingLight = false;
             // Past distanceDetection, so the flight does not end on the next step.
-            Vector3 playerDir = ((distanceDetection + dispersion) * Random.onUnitSphere + transform.position);
-            targetPosition = playerDir;
+            targetPosition = (distanceDetection + dispersion) * Random.onUnitSphere + transform.position;
         }
         
 

@@ -65,9 +65,7 @@ public class AnimationDragonTargetPos : MonoBehaviour
     {
         timerCircle += Time.deltaTime;
 
-        Vector3 goal = radiusCircle * new Vector3(Mathf.Cos(speedCircling*timerCircle), 0f, Mathf.Sin(speedCircling * timerCircle));
-
-        return goal;
+        return radiusCircle * new Vector3(Mathf.Cos(speedCircling*timerCircle), 0f, Mathf.Sin(speedCircling * timerCircle));
     }
 
     // Update is called once per frame
