@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Spawns CubeMoving prefabs at a fixed interval near this object, drifting opposite... along its
-/// motion plus an upward bias.
+/// Spawns CubeMoving prefabs at a fixed interval near this object, drifting along its motion plus
+/// an upward bias.
 /// </summary>
 public class EmissionCube : MonoBehaviour
 {
