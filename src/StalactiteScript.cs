@@ -148,7 +148,8 @@ public class StalactiteScript : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Skips players already dead, so one death is not reported twice; a hidden stalactite kills nobody.
+        // Skips players already dead, so one death is not reported twice; a hidden stalactite kills
+        // nobody.
         if (other.gameObject.tag == "PlayerGroup" && !playerAnimator.GetBool("dead") && meshRend.enabled)
         {
             ExecuteEvents.Execute<IPlayerMessageTarget>(
